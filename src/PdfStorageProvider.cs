@@ -1,6 +1,5 @@
 using System.Web;
 using System.Web.Http;
-using System.Web.Http.Cors;
 using System.Net.Http;
 using System;
 using System.Net.Http.Headers;

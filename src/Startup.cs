@@ -3,9 +3,6 @@ namespace PDFDemoService {
    using System.Web.Http;
    using System.Net.Http.Headers;
    using System.Web.Http.Dispatcher;
-   using Microsoft.Owin.Cors;
-   using Microsoft.Owin.FileSystems;
-   using Microsoft.Owin.StaticFiles;
    using Owin;
    using C1.Web.Api.Pdf;
    using C1.Web.Api.Storage;
@@ -13,6 +10,12 @@ namespace PDFDemoService {
    public class Startup {
        private readonly HttpConfiguration config = GlobalConfiguration.Configuration;
  
+       public void Configuration(IAppBuilder app) {
+           app.UseStorageProviders().Add("PdfRoot", new PdfStorageProvider());
+           RegisterRoutes(config);
+           config.EnsureInitialized();
+       }
+
        private static void RegisterRoutes(HttpConfiguration config) {
            // Add the replacement for IAssembliesResolver and initialize the service
            config.Services.Replace(typeof(IAssembliesResolver), new CustomAssembliesResolver());
