@@ -37,7 +37,7 @@ namespace PDFDemoService
                 // Sizing the stream first lets the file be read straight into its buffer; a file
                 // over int.MaxValue bytes would overflow the cast.
                 ms.SetLength(fs.Length);
-                fs.Read(ms.GetBuffer(), 0, (int)fs.Length);
+                for (int read = 0, n; (n = fs.Read(ms.GetBuffer(), read, (int)fs.Length - read)) > 0; read += n) { }
                 return ms;
             }
 
